@@ -49,7 +49,7 @@ namespace DataAccess
             if (dr.Read())
             {
                 item.PokerSiteID = dr.GetInt32(0);
-                item.PokerSiteID = dr.GetInt32(1);
+                item.GameTypeID = dr.GetInt32(1);
                 if (!dr.IsDBNull(2))
                 {
                     item.Name = dr.GetString(2);

@@ -1,0 +1,11 @@
+namespace BusinessEntity
+{
+    public class PlayerFlopAction
+    {
+        public int PlayerID { get; set; }
+        public string ActionID { get; set; }
+        public string Description { get; set; }
+        public int Sorting { get; set; }
+        public int GameTypeID { get; set; }
+    }
+}
