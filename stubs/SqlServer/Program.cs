@@ -31,6 +31,10 @@ namespace SqlServerStandIn
         public void Stop()
         {
             listener.Stop();
+            foreach (string file in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(engine.DatabaseFile) + "*"))
+            {
+                File.Delete(file);
+            }
         }
 
         private void Accept()
