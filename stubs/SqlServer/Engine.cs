@@ -144,21 +144,19 @@ namespace SqlServerStandIn
                         {
                             continue;
                         }
+                        List<Column> columns = new List<Column>();
+                        for (int i = 0; i < reader.FieldCount; i++)
+                        {
+                            string type = reader.GetDataTypeName(i).ToUpperInvariant();
+                            byte length = type.Contains("BIGINT") ? (byte)8 : type.Contains("INT") ? (byte)4 : (byte)0;
+                            columns.Add(new Column { Name = reader.GetName(i), Length = length });
+                        }
                         List<object[]> rows = new List<object[]>();
                         while (reader.Read())
                         {
                             object[] row = new object[reader.FieldCount];
                             reader.GetValues(row);
                             rows.Add(row);
-                        }
-                        List<Column> columns = new List<Column>();
-                        for (int i = 0; i < reader.FieldCount; i++)
-                        {
-                            string declared = reader.GetDataTypeName(i).ToUpperInvariant();
-                            object first = rows.Find(r => !(r[i] is DBNull))?[i];
-                            byte length = declared.Contains("BIGINT") || (declared.Length == 0 && first is long) ? (byte)8
-                                : declared.Contains("INT") ? (byte)4 : (byte)0;
-                            columns.Add(new Column { Name = reader.GetName(i), Length = length });
                         }
                         onResult?.Invoke(columns, rows);
                     } while (reader.NextResult());

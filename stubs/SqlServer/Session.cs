@@ -20,7 +20,6 @@ namespace SqlServerStandIn
         private readonly Engine engine;
         private readonly SqliteConnection connection;
         private long transaction;
-        private long lastTransaction;
         private MemoryStream output;
         private BinaryWriter writer;
 
@@ -40,6 +39,7 @@ namespace SqlServerStandIn
         {
             this.client = client;
             this.engine = engine;
+            client.NoDelay = true;
             stream = client.GetStream();
             connection = engine.Open();
         }
@@ -124,7 +124,7 @@ namespace SqlServerStandIn
             int start = BitConverter.ToInt32(message, 0);
             string sql = Encoding.Unicode.GetString(message, start, message.Length - start);
             int count = Engine.Execute(connection, sql, null, (columns, rows) => ResultSet(columns, rows, Done));
-            DoneToken(Done, 0x10, count);
+            DoneToken(Done, count >= 0 ? (ushort)0x10 : (ushort)0x00, Math.Max(count, 0));
         }
 
         private void Rpc(byte[] message)
@@ -154,8 +154,12 @@ namespace SqlServerStandIn
                 {
                     variables[parameters[i].Name] = parameters[i].Value;
                 }
-                Engine.Execute(connection, (string)parameters[0].Value, variables,
+                int changed = Engine.Execute(connection, (string)parameters[0].Value, variables,
                     (columns, rows) => ResultSet(columns, rows, DoneInProc));
+                if (changed >= 0)
+                {
+                    DoneToken(DoneInProc, 0x11, changed);
+                }
                 EndProcedure(parameters, variables);
                 return;
             }
@@ -283,7 +287,7 @@ namespace SqlServerStandIn
             {
                 case 5:
                     Engine.Execute(connection, "BEGIN IMMEDIATE;", null, null);
-                    transaction = ++lastTransaction;
+                    transaction++;
                     EnvChange(8, BitConverter.GetBytes(transaction), new byte[0]);
                     break;
                 case 7:
