@@ -154,12 +154,7 @@ namespace SqlServerStandIn
                 {
                     variables[parameters[i].Name] = parameters[i].Value;
                 }
-                int changed = Engine.Execute(connection, (string)parameters[0].Value, variables,
-                    (columns, rows) => ResultSet(columns, rows, DoneInProc));
-                if (changed >= 0)
-                {
-                    DoneToken(DoneInProc, 0x11, changed);
-                }
+                Statement((string)parameters[0].Value, variables);
                 EndProcedure(parameters, variables);
                 return;
             }
@@ -167,9 +162,7 @@ namespace SqlServerStandIn
             Procedure procedure = engine.Find(name);
             if (procedure == null)
             {
-                Error("Could not find stored procedure '" + name + "'.");
-                DoneToken(DoneProc, 0x02, 0);
-                return;
+                throw new InvalidOperationException("Could not find stored procedure '" + name + "'.");
             }
             Dictionary<string, object> values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             foreach (ProcedureParameter declared in procedure.Parameters)
@@ -186,9 +179,7 @@ namespace SqlServerStandIn
                 }
                 else
                 {
-                    Error("Procedure or function '" + name + "' expects parameter '" + declared.Name + "', which was not supplied.");
-                    DoneToken(DoneProc, 0x02, 0);
-                    return;
+                    throw new InvalidOperationException("Procedure or function '" + name + "' expects parameter '" + declared.Name + "', which was not supplied.");
                 }
             }
             foreach (string statement in procedure.Statements)
@@ -199,13 +190,21 @@ namespace SqlServerStandIn
                     values[set.Groups[1].Value] = Engine.Scalar(connection, "SELECT " + set.Groups[2].Value, values);
                     continue;
                 }
-                int count = Engine.Execute(connection, statement, values, (columns, rows) => ResultSet(columns, rows, DoneInProc));
-                if (count >= 0)
-                {
-                    DoneToken(DoneInProc, 0x11, count);
-                }
+                Statement(statement, values);
             }
             EndProcedure(parameters, values);
+        }
+
+        /// <summary>
+        /// One statement of a procedure call: its result sets, or the count of rows it changed.
+        /// </summary>
+        private void Statement(string sql, Dictionary<string, object> variables)
+        {
+            int count = Engine.Execute(connection, sql, variables, (columns, rows) => ResultSet(columns, rows, DoneInProc));
+            if (count >= 0)
+            {
+                DoneToken(DoneInProc, 0x11, count);
+            }
         }
 
         /// <summary>
