@@ -13,7 +13,6 @@ namespace SqlServerStandIn
     /// </summary>
     public class Procedure
     {
-        public string Name;
         public List<ProcedureParameter> Parameters = new List<ProcedureParameter>();
         public List<string> Statements = new List<string>();
     }
@@ -80,7 +79,7 @@ namespace SqlServerStandIn
 
         private Procedure Define(SqliteConnection connection, Match match)
         {
-            Procedure procedure = new Procedure { Name = match.Groups[1].Value };
+            Procedure procedure = new Procedure();
             foreach (Match parameter in Regex.Matches(match.Groups[2].Value,
                 @"(@\w+)\s+\w+(?:\s*\([^)]*\))?(?:\s*=\s*('[^']*'|[^\s,]+))?(\s+OUT(?:PUT)?\b)?",
                 RegexOptions.IgnoreCase))

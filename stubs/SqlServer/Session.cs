@@ -30,7 +30,7 @@ namespace SqlServerStandIn
         {
             public string Name;
             public byte Status;
-            public byte Type;
+            // The length of an INTN value; 0 for text.
             public byte Length;
             public object Value;
         }
@@ -227,9 +227,9 @@ namespace SqlServerStandIn
                 writer.Write((byte)0x01);
                 writer.Write(0);
                 writer.Write((ushort)0);
-                TypeInfo(parameter.Type == 0x26 ? parameter.Length : (byte)0);
+                TypeInfo(parameter.Length);
                 values.TryGetValue(parameter.Name, out object value);
-                Value(parameter.Type == 0x26 ? parameter.Length : (byte)0, value);
+                Value(parameter.Length, value);
             }
             DoneToken(DoneProc, 0x00, 0);
         }
@@ -244,8 +244,8 @@ namespace SqlServerStandIn
                 parameter.Name = Encoding.Unicode.GetString(message, position, nameLength * 2);
                 position += nameLength * 2;
                 parameter.Status = message[position++];
-                parameter.Type = message[position++];
-                if (parameter.Type == 0x26)
+                byte type = message[position++];
+                if (type == 0x26)
                 {
                     parameter.Length = message[position++];
                     int length = message[position++];
@@ -256,7 +256,7 @@ namespace SqlServerStandIn
                         : (object)BitConverter.ToInt64(message, position);
                     position += length;
                 }
-                else if (parameter.Type == 0xE7 || parameter.Type == 0xA7 || parameter.Type == 0xEF || parameter.Type == 0xAF)
+                else if (type == 0xE7 || type == 0xA7 || type == 0xEF || type == 0xAF)
                 {
                     // Maximum length and collation, then the value's length in bytes.
                     position += 7;
@@ -264,7 +264,7 @@ namespace SqlServerStandIn
                     position += 2;
                     if (length != 0xFFFF)
                     {
-                        parameter.Value = (parameter.Type & 0x40) != 0
+                        parameter.Value = (type & 0x40) != 0
                             ? Encoding.Unicode.GetString(message, position, length)
                             : Encoding.Latin1.GetString(message, position, length);
                         position += length;
@@ -272,7 +272,7 @@ namespace SqlServerStandIn
                 }
                 else
                 {
-                    throw new NotSupportedException("Parameter type " + parameter.Type + " is not supported.");
+                    throw new NotSupportedException("Parameter type " + type + " is not supported.");
                 }
                 parameters.Add(parameter);
             }
