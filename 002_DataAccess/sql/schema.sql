@@ -89,7 +89,7 @@ BEGIN
     SELECT PlayerID, PlayerName, PlayerDescription, PlayerTypeID, PokerSiteID, PlayerColor FROM Players WHERE PlayerID = @id;
 END
 GO
-CREATE PROCEDURE pt_player_ListByName @name nvarchar(255) = NULL, @pokerSiteID int AS
+CREATE PROCEDURE pt_player_ListByName @name nvarchar(256) = NULL, @pokerSiteID int AS
 BEGIN
     SELECT PlayerID, PlayerName, PlayerDescription, PlayerTypeID, PokerSiteID, PlayerColor FROM Players WHERE PlayerName = @name AND PokerSiteID = @pokerSiteID;
 END

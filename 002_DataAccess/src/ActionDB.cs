@@ -47,8 +47,7 @@ namespace DataAccess
         }
 
         /// <summary>
-        /// The connection is left open and owned by the returned adapter, so the caller must
-        /// dispose it.
+        /// The connection is closed on return; Fill opens and closes it again.
         /// </summary>
         public static SqlDataAdapter GetActionDataTable()
         {
@@ -62,6 +61,7 @@ namespace DataAccess
 
             // create a SqlDataAdapter objectand pass the command variable to it.
             SqlDataAdapter dataAdapter = new SqlDataAdapter(cmd);
+            connection.Close();
             //return the object
             return dataAdapter;
 

@@ -46,8 +46,7 @@ namespace DataAccess
         }
 
         /// <summary>
-        /// The connection stays open after return; whoever fills from this adapter is responsible
-        /// for closing it.
+        /// The connection is closed on return; Fill opens and closes it again.
         /// </summary>
         public static SqlDataAdapter GetGameTypeDataTable()
         {
@@ -61,6 +60,7 @@ namespace DataAccess
 
             // create a SqlDataAdapter objectand pass the command variable to it.
             SqlDataAdapter dataAdapter = new SqlDataAdapter(cmd);
+            connection.Close();
             //return the object
             return dataAdapter;
 

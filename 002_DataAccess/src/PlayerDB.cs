@@ -63,8 +63,7 @@ namespace DataAccess
             command.Connection = connection;
             command.CommandType = CommandType.StoredProcedure;
             command.CommandText = "pt_player_ListByName";
-            // The name parameter is capped at 255 characters, while Insert and Update allow 256.
-            command.Parameters.Add("@name", SqlDbType.NVarChar, 255);
+            command.Parameters.Add("@name", SqlDbType.NVarChar, 256);
             command.Parameters[0].Value = name;
             command.Parameters.Add("@pokerSiteID", SqlDbType.Int);
             command.Parameters[1].Value = pokerSiteID;

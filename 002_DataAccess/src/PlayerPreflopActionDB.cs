@@ -53,16 +53,14 @@ namespace DataAccess
                 command.Parameters[1].Value = gameTypeID + "";
 
             }
-            // When only the game type is 0, none of these branches runs and CommandText stays
-            // empty, so ExecuteReader throws.
-            if (positionID != "0" && gameTypeID != 0)
+            if (positionID != "0")
             {
                 command.CommandText =
                "  SELECT PlayerPreflopActions.PlayerID, PlayerPreflopActions.ActionID, PlayerPreflopActions.PositionID, PlayerPreflopActions.Hand, PlayerPreflopActions.Sorting,PlayerPreflopActions.GameTypeID " +
                " FROM  PlayerPreflopActions " +
                "  WHERE PlayerPreflopActions.PlayerID = @playerID " +
                " And PlayerPreflopActions.PositionID = @positionID"+
-               " And  PlayerPreflopActions.GameTypeID =  @gameTypeID " +
+               " And  (@gameTypeID = 0 Or PlayerPreflopActions.GameTypeID =  @gameTypeID) " +
                " ORDER BY PlayerPreflopActions.Sorting;";
 
                 command.Parameters.Add("@playerID", SqlDbType.Int);

@@ -44,8 +44,8 @@ namespace DataAccess
         }
 
         /// <summary>
-        /// Returns an adapter whose connection is already open and stays open. The caller fills its
-        /// table from it and is responsible for closing that connection.
+        /// Returns an adapter whose connection is closed on return. The caller fills its table from
+        /// it, and Fill opens and closes that connection again.
         /// </summary>
         public static SqlDataAdapter GetPlayerTypeDataTable()
         {
@@ -54,6 +54,7 @@ namespace DataAccess
             SqlCommand cm = new SqlCommand("SELECT [PlayerTypeID],[PlayerTypeName],[PlayerTypeDescription] " + 
                 "FROM PlayerTypes ", conn);
             SqlDataAdapter da = new SqlDataAdapter(cm);
+            conn.Close();
             return da;
         }
 

@@ -40,8 +40,8 @@ namespace DataAccess
         }
 
         /// <summary>
-        /// The adapter's connection is left open. The caller owns it after filling the grid's
-        /// table.
+        /// The adapter's connection is closed on return; filling the grid's table opens and closes
+        /// it again.
         /// </summary>
         public static SqlDataAdapter GetPokerSiteTable()
         {
@@ -50,6 +50,7 @@ namespace DataAccess
             SqlCommand cm = new SqlCommand("SELECT PokerSiteID, PokerSiteName " +
             "FROM  PokerSites ", conn);
             SqlDataAdapter da = new SqlDataAdapter(cm);
+            conn.Close();
             return da;
         }
 

@@ -39,8 +39,7 @@ namespace DataAccess
     }
 
     /// <summary>
-    /// The connection is left open on return. The caller that fills from this adapter has to close
-    /// it.
+    /// The connection is closed on return. Filling from this adapter opens and closes it again.
     /// </summary>
     public static SqlDataAdapter GetPositionDataTable()
     {
@@ -49,6 +48,7 @@ namespace DataAccess
       SqlCommand cm = new SqlCommand("SELECT PositionID, PositionDescription " +
         "FROM Positions ", conn);
       SqlDataAdapter da = new SqlDataAdapter(cm);
+      conn.Close();
       return da;
     }
 

@@ -9,8 +9,8 @@ namespace DataAccess
     public class ScanTableSettingDB
     {
         /// <summary>
-        /// Adapter over all scan-table settings. The command's connection is opened here and left
-        /// open for the caller.
+        /// Adapter over all scan-table settings. The command's connection is opened here and closed
+        /// again before return; Fill opens and closes it itself.
         /// </summary>
         public static SqlDataAdapter GetScanTableSettingTable()
         {
@@ -19,6 +19,7 @@ namespace DataAccess
             SqlCommand cm = new SqlCommand("SELECT PokerSiteID, GameTypeID, ScanTableSettingName, NumberOfSeat, " +
                 "SettingText, KeyWords FROM ScanTableSettings ", conn);
             SqlDataAdapter da = new SqlDataAdapter(cm);
+            conn.Close();
             return da;
         }
 

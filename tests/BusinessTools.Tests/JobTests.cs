@@ -21,7 +21,7 @@ namespace BusinessTools.Tests
         {
             DataTable table = new DataTable();
             adapter.Fill(table);
-            adapter.SelectCommand.Connection.Close();
+            Assert.Equal(ConnectionState.Closed, adapter.SelectCommand.Connection.State);
             return table.Rows.Count;
         }
 

@@ -36,7 +36,7 @@ namespace BusinessTools.Tests
         }
 
         [Fact]
-        public void PreflopList_FiltersByGameTypeAndByPositionAndGameType()
+        public void PreflopList_FiltersByGameTypeAndPosition()
         {
             int id = JobTests.NewPlayer("PreflopFilterPlayer");
             PlayerPreflopActionTools.AddPreflopActions(new List<PlayerPreflopAction> {
@@ -47,6 +47,7 @@ namespace BusinessTools.Tests
             Assert.Equal(new[] { "F", "C", "R" }, PlayerPreflopActionTools.List(id, "0", 0).ConvertAll(a => a.ActionID));
             Assert.Equal(new[] { "C", "R" }, PlayerPreflopActionTools.List(id, "0", 1).ConvertAll(a => a.ActionID));
             Assert.Equal("R", Assert.Single(PlayerPreflopActionTools.List(id, "BTN", 1)).ActionID);
+            Assert.Equal(new[] { "F", "R" }, PlayerPreflopActionTools.List(id, "BTN", 0).ConvertAll(a => a.ActionID));
         }
 
         [Fact]
