@@ -15,8 +15,7 @@ namespace Library
         {
             // Returns null when the app settings have no "SQLConnectionString" key, so callers
             // must check before opening a connection.
-            var connectionString = ConfigurationManager.AppSettings["SQLConnectionString"];
-            return connectionString;
+            return ConfigurationManager.AppSettings["SQLConnectionString"];
         }
     }
 }
